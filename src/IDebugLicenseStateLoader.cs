@@ -1,0 +1,7 @@
+namespace ZalriLio.SqlPrompt.Licensing.DebugLicense.IO.Loading
+{
+    public interface IDebugLicenseStateLoader
+    {
+        DebugLicenseState Load();
+    }
+}

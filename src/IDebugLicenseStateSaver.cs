@@ -1,0 +1,7 @@
+namespace ZalriLio.SqlPrompt.Licensing.DebugLicense.IO.Saving
+{
+    public interface IDebugLicenseStateSaver
+    {
+        void Save(DebugLicenseState debugLicenseState);
+    }
+}

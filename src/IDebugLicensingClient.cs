@@ -1,0 +1,7 @@
+namespace ZalriLio.SqlPrompt.Licensing.DebugLicense
+{
+    public interface IDebugLicensingClient
+    {
+        void ShowLicensingUI(ILicensingClient licensingClient);
+    }
+}

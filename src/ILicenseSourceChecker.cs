@@ -1,0 +1,7 @@
+namespace ZalriLio.SqlPrompt.Licensing.DebugLicense
+{
+    public interface ILicenseSourceChecker
+    {
+        void SetUseDebugLicense(bool useDebugLicense);
+    }
+}

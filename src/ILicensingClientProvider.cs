@@ -1,0 +1,7 @@
+namespace ZalriLio.SqlPrompt.Licensing
+{
+    public interface ILicensingClientProvider
+    {
+        ILicensingClient GetClient();
+    }
+}

@@ -1,0 +1,11 @@
+namespace ZalriLio.SqlPrompt.Licensing
+{
+    public enum LicenseFeature
+    {
+        BulkCodeAnalysis,
+        BulkFormatting,
+        CrossProductIntegration,
+        PlatformStyleSharing,
+        PlatformSnippetSharing
+    }
+}

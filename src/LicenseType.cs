@@ -1,0 +1,9 @@
+namespace ZalriLio.SqlPrompt.Licensing.DebugLicense
+{
+    public enum LicenseType
+    {
+        Unlicensed,
+        Trial,
+        Paid
+    }
+}
