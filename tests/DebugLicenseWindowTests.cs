@@ -21,12 +21,19 @@ namespace ZalriLio.SqlPrompt.Licensing.Client.Tests
 
         private static void Click(Form window, string name) => Find<Button>(window, name).PerformClick();
 
+        /// <summary>
+        /// Opens the window as the product does, through the kernel, and acts on it; true when it closed.
+        /// </summary>
+        private bool ShowWindow(Action<Form> act)
+        {
+            var debugClient = _caller.CreateKernel().Get<IDebugLicensingClient>();
+            return Modal.Run(() => debugClient.ShowLicensingUI(_client), act);
+        }
+
         [Fact]
         public void ShowLicensingUI_OpensTheLoadedStateAndSavesTheChosenOne()
         {
-            var debugClient = _caller.CreateKernel().Get<IDebugLicensingClient>();
-
-            Assert.True(Modal.Run(() => debugClient.ShowLicensingUI(_client), window =>
+            Assert.True(ShowWindow(window =>
             {
                 Assert.True(Find<CheckBox>(window, "_useDebugLicenseCheckBox").Checked);
                 Assert.Equal("Trial", Find<ComboBox>(window, "_licenseTypeDropDownList").Text);
@@ -80,9 +87,7 @@ namespace ZalriLio.SqlPrompt.Licensing.Client.Tests
         [Fact]
         public void Cancel_ClosesAndSavesNothing()
         {
-            var debugClient = _caller.CreateKernel().Get<IDebugLicensingClient>();
-
-            Assert.True(Modal.Run(() => debugClient.ShowLicensingUI(_client), window => Click(window, "_cancelButton")));
+            Assert.True(ShowWindow(window => Click(window, "_cancelButton")));
 
             Assert.Empty(_caller.SavedStates);
             Assert.Empty(_caller.UseDebugLicenseFlags);
@@ -92,9 +97,7 @@ namespace ZalriLio.SqlPrompt.Licensing.Client.Tests
         public void ManageButton_OpensTheClientsLicensingUI()
         {
             _caller.LoadedState = new DebugLicenseState(false, LicenseType.Unlicensed, new LicenseFeature[0]);
-            var debugClient = _caller.CreateKernel().Get<IDebugLicensingClient>();
-
-            Assert.True(Modal.Run(() => debugClient.ShowLicensingUI(_client), window =>
+            Assert.True(ShowWindow(window =>
             {
                 Click(window, "_manageZalrilioLicenseButton");
                 window.Close();
