@@ -14,7 +14,7 @@ namespace ZalriLio.SqlPrompt.Licensing.Client.Example
 {
     /// <summary>
     /// Plays the product that uses the library: it hands in its own services through the kernel.
-    /// Usage: example [productId] [--debug-window]
+    /// Usage: example [productId]
     /// </summary>
     internal static class Program
     {
@@ -26,9 +26,8 @@ namespace ZalriLio.SqlPrompt.Licensing.Client.Example
             kernel.Bind<ILicenseSourceChecker, IDebugLicenseStateLoader, IDebugLicenseStateSaver>()
                 .To<InMemoryDebugLicense>().InSingletonScope();
 
-            var productId = args.FirstOrDefault(arg => !arg.StartsWith("--"));
             kernel.Get<ILicensingClientInitializer>().InitializeClient(
-                new ConsoleUsageReporter(), productId, () => Console.WriteLine("Licence updated."));
+                new ConsoleUsageReporter(), args.FirstOrDefault(), () => Console.WriteLine("Licence updated."));
 
             var client = kernel.Get<ILicensingClientProvider>().GetClient();
             var license = client.GetLicense();
@@ -36,10 +35,8 @@ namespace ZalriLio.SqlPrompt.Licensing.Client.Example
                 $"features: [{string.Join(", ", license.Features)}]; {license.Description}");
             Console.WriteLine($"Authorization token: {client.GetAuthorizationToken() ?? "(none)"}");
 
-            if (args.Contains("--debug-window"))
-            {
-                kernel.Get<IDebugLicensingClient>().ShowLicensingUI(client);
-            }
+            // Modal: the example ends when the debug licence window is closed.
+            kernel.Get<IDebugLicensingClient>().ShowLicensingUI(client);
         }
 
         private sealed class ConsoleLog : ILog
@@ -54,7 +51,7 @@ namespace ZalriLio.SqlPrompt.Licensing.Client.Example
         private sealed class ConsoleUsageReporter : IUsageReporter
         {
             public void ReportLicenseInfo(Licence licence) =>
-                Console.WriteLine($"Usage report: licensed {licence.IsLicensed}, trial {licence.IsTrial}");
+                Console.WriteLine($"Usage report: licensed {licence.IsLicensed}, trial {licence.IsTrial}; {licence.LicenceStateDescription}");
         }
 
         private sealed class InMemoryDebugLicense : ILicenseSourceChecker, IDebugLicenseStateLoader, IDebugLicenseStateSaver
@@ -66,7 +63,8 @@ namespace ZalriLio.SqlPrompt.Licensing.Client.Example
             public void Save(DebugLicenseState debugLicenseState)
             {
                 _state = debugLicenseState;
-                Console.WriteLine($"Saved debug licence: {_state.LicenseType}, [{string.Join(", ", _state.EnabledFeatures)}]");
+                Console.WriteLine($"Saved debug licence: use {_state.UseDebugLicense}, {_state.LicenseType}, " +
+                    $"[{string.Join(", ", _state.EnabledFeatures)}]");
             }
 
             public void SetUseDebugLicense(bool useDebugLicense) => Console.WriteLine($"Use debug licence: {useDebugLicense}");
