@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Ninject;
 using ZalriLio.Client.ActivationPluginShim;
-using ZalriLio.SqlPrompt.Licensing;
 using ZalriLio.SqlPrompt.Licensing.Client;
 using ZalriLio.SqlPrompt.Licensing.DebugLicense;
 using ZalriLio.SqlPrompt.Licensing.DebugLicense.IO.Loading;

@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 using ZalriLio.SqlPrompt.Licensing.DebugLicense;
 using ZalriLio.SqlPrompt.Licensing.DebugLicense.IO.Loading;
 using ZalriLio.SqlPrompt.Licensing.DebugLicense.IO.Saving;

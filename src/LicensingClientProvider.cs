@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using ZalriLio.Client.ActivationPluginShim.UI.WinForms;
 using ZalriLio.Client.Shims.Common;
-using ZalriLio.SqlPrompt.Core.Utils;
 using ZalriLio.SqlPrompt.Logging;
 using ZalriLio.SQLPrompt.UsageReporting.UsageData;
 
