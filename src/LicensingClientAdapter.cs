@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZalriLio.Client.ActivationPluginShim;
@@ -48,7 +49,7 @@ namespace ZalriLio.SqlPrompt.Licensing.Client
         /// </summary>
         private static IEnumerable<LicenseFeature> GetFeatures(Licence license)
         {
-            var features = (LicenseFeature[])LicenseFeature.GetValues(typeof(LicenseFeature));
+            var features = (LicenseFeature[])Enum.GetValues(typeof(LicenseFeature));
             return from feature in features
                 let featureDescriptor = LicensedFeatureMappings.GetDescription(feature)
                 where license.HasFeature(featureDescriptor)
