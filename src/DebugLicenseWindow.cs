@@ -62,18 +62,18 @@ namespace ZalriLio.SqlPrompt.Licensing.Client
             // the list.
             _licenseTypeDropDownList.SelectedItem = new Item<LicenseType>(licenseState.LicenseType);
 
-            var licenseFeatures = from type in (LicenseFeature[])Enum.GetValues(typeof(LicenseFeature))
-                select new Item<LicenseFeature>(type) into item
+            var licenseFeatures = from feature in (LicenseFeature[])Enum.GetValues(typeof(LicenseFeature))
+                select new Item<LicenseFeature>(feature) into item
                 orderby item
                 select item;
             _licenseFeaturesListBox.Items.AddRange(licenseFeatures.Cast<object>().ToArray());
 
             // Every saved feature must be one of the listed enum values; IndexOf returns -1 for
             // anything else.
-            foreach (var selectedFeature in from feature in licenseState.EnabledFeatures
+            foreach (var selectedFeatureIndex in from feature in licenseState.EnabledFeatures
                 select _licenseFeaturesListBox.Items.IndexOf(new Item<LicenseFeature>(feature)))
             {
-                _licenseFeaturesListBox.SetSelected(selectedFeature, true);
+                _licenseFeaturesListBox.SetSelected(selectedFeatureIndex, true);
             }
 
             // The handler is attached only after Checked is set, so loading state doesn't trigger
@@ -109,11 +109,11 @@ namespace ZalriLio.SqlPrompt.Licensing.Client
             var selectedFeatures = (from Item<LicenseFeature> item in _licenseFeaturesListBox.SelectedItems
                 select item.Value).ToArray();
 
-            var updateLicenseState = new DebugLicenseState(useDebugLicense, selectedLicenseType, selectedFeatures);
+            var updatedLicenseState = new DebugLicenseState(useDebugLicense, selectedLicenseType, selectedFeatures);
 
-            _debugLicenseStateSaver.Save(updateLicenseState);
+            _debugLicenseStateSaver.Save(updatedLicenseState);
 
-            _licenseSourceChecker.SetUseDebugLicense(updateLicenseState.UseDebugLicense);
+            _licenseSourceChecker.SetUseDebugLicense(updatedLicenseState.UseDebugLicense);
 
             Close();
         }
